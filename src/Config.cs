@@ -18,7 +18,7 @@ namespace kkGameShare
         public static string def_save_dir = null;
 
         /// <summary>
-        /// Holds the last list shown for import; click handlers search it by rid.
+        /// Holds the last list shown, for import or export; click handlers search it by rid.
         /// </summary>
         public static List<GameInfo> gameInfos { get; set; }
         public static string exportPath = null;
@@ -42,7 +42,7 @@ namespace kkGameShare
             // Arguments use ^=^ and ^&^ as separators; the URL is escaped so its own characters do
             // not collide with them.
             string runstring =  "run_game:url^=^" + url + "^&^rid^=^" + game.rid + "^&^gameId^=^" + game.gid;
-            Process.Start("\"" + installpath + "\"",  runstring);
+            Process.Start(installpath,  runstring);
         }
 
         /// <summary>

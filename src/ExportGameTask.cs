@@ -36,7 +36,7 @@ namespace kkGameShare
             gameinfo.Append(Config.base64Encode(game.name)).Append(",");
             // Only the icon's file name is stored, because on import the icon is looked up next to
             // the info record.
-            gameinfo.Append(game.pic.Substring(game.pic.LastIndexOf("\\") + 1, game.pic.Length - game.pic.LastIndexOf("\\") - 1)).Append(",");
+            gameinfo.Append(Path.GetFileName(game.pic)).Append(",");
             gameinfo.Append(game.packsize).Append(",");
             gameinfo.Append(game.gamesize).Append(",");
             gameinfo.Append(game.gametype).Append(",");
@@ -45,7 +45,7 @@ namespace kkGameShare
             {
                 // The exe is stored relative to the game root, so it can be rebuilt under a
                 // different install folder.
-                exeName = game.exe.Replace(game.rootdir + "\\", "");
+                exeName = game.exe.Replace(game.rootdir + Path.DirectorySeparatorChar, "");
             }
             gameinfo.Append(Config.base64Encode(exeName)).Append(",");
             string downDir = game.downdir;

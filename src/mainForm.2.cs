@@ -266,6 +266,7 @@ namespace kkGameShare
             this.groupBox3.Controls.Add(gameListlabel);
             // The scan runs on the UI thread; the form does not respond until it returns.
             List<GameInfo> gameinfos = LocalGameListTask.getLocalGameList();
+            Config.gameInfos = gameinfos;
             int x = 10;
             int y = 40;
             //初始化游戏按钮显示
