@@ -62,7 +62,7 @@ namespace kkGameShare.Tests
         [Fact]
         public void importGameCopiesIntoTheDownloadFolderAndReadsTheResourceUrl()
         {
-            string dir = ExportTests.newDir();
+            string dir = StartTests.newDir();
             Config.def_save_dir = Path.Combine(dir, "kk");
             Config.exportPath = Path.Combine(dir, "usb", Config.basePath);
             Directory.CreateDirectory(Path.Combine(Config.exportPath, "game", "1001", "data"));
@@ -95,7 +95,7 @@ namespace kkGameShare.Tests
         [Fact]
         public void runKKStartsTheLauncherRunProgramWithTheGame()
         {
-            string dir = ExportTests.newDir();
+            string dir = StartTests.newDir();
             string script = Path.Combine(dir, "gameboxrun.exe");
             File.WriteAllText(script, "#!/bin/sh\necho \"$*\" > \"$0.tmp\" && mv \"$0.tmp\" \"" + Path.Combine(dir, "args.txt") + "\"\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
