@@ -109,6 +109,11 @@ namespace kkGameShare
                 // Takes the text between "client_api.runGame(" and the next ")", splits it on
                 // commas and returns the fourth argument with quotes removed.
                 int index = allHtml.IndexOf("client_api.runGame(");
+                // A page without the runGame call gives no URL.
+                if (index < 0)
+                {
+                    return null;
+                }
                 string content = allHtml.Substring(index, allHtml.IndexOf(")", index) - index);
                 content = content.Split('(')[1];
                 string[] msg = content.Split(',');
@@ -130,11 +135,15 @@ namespace kkGameShare
             if (isoOK && allHtml != null && allHtml != "")
             {
                 int index = allHtml.IndexOf("client_api.runGame(");
+                if (index < 0)
+                {
+                    return info;
+                }
                 string content = allHtml.Substring(index, allHtml.IndexOf(")", index) - index);
                 content = content.Split('(')[1];
                 string[] msg = content.Split(',');
                 // Slots: 0 first arg, 1 third arg, 2 fourth arg, 3 always null, 4 second arg; all
-                // stay null when the page cannot be read.
+                // stay null when the page cannot be read or has no runGame call.
                 info[0] = msg[0].Trim();
                 info[1] = msg[2].Replace("'", "").Trim();
                 info[2] = msg[3].Replace("'", "").Trim();

@@ -59,8 +59,9 @@ namespace kkGameShare
             string resDir = game.rootdir + "\\res";
             DirectoryInfo decDirectory = new DirectoryInfo(resDir);
             //防止是最新安装目录
-            string picPath = null;
-            string picName = null;
+            // Without an image in res, the icon is copied from pic, the name the record holds.
+            string picPath = game.pic;
+            string picName = Path.GetFileName(game.pic);
             // If several images exist, the last one listed wins.
             if (decDirectory.Exists && decDirectory.GetFiles() != null && decDirectory.GetFiles().Length > 0)
             {

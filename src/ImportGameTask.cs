@@ -30,7 +30,7 @@ namespace kkGameShare
             string srcPath = Config.exportPath + "//game//" + game.rid;
             string downDir = Config.def_save_dir + "\\YYGameBox\\download\\" + game.rid;
             Config.CopyDirectory(srcPath, downDir);
-            // Needs network access; resUrl is null when the page cannot be read.
+            // Needs network access; resUrl is null when the page cannot be read or has no runGame call.
             string resUrl = Config.getGameResUrl(rid);
             game.resUrl = resUrl;
             this.isRunning = false;

@@ -94,13 +94,14 @@ namespace kkGameShare
                 string gameId = exportGameDir.Name;
                 //得到导出的游戏图标路径
                 DirectoryInfo exportGameResDir = new DirectoryInfo(Config.exportPath + "//res//" + gameId);
-                // A game folder without a matching res folder has no info record and is left out
-                // of the list.
-                if (exportGameResDir.Exists)
+                // A game folder without a matching res folder, or whose res folder has no info
+                // record, is left out of the list.
+                if (exportGameResDir.Exists && File.Exists(Config.exportPath + "//res//" + gameId + "//export_info.dat"))
                 {
                     //游戏基本信息
                     StreamReader srInfo = new StreamReader(Config.exportPath + "//res//" + gameId + "//export_info.dat");
                     string line = srInfo.ReadLine();
+                    srInfo.Close();
                     string[] infos = line.Split(',');
                     // rid and the icon name are later joined into file paths, so a record whose
                     // either field is empty, ".", "..", or holds path characters is skipped.
@@ -144,7 +145,7 @@ namespace kkGameShare
                     if (i % 8 == 0 && i > 1)
                     {
                         x = 4;
-                        y = y + 100;
+                        y = y + 120;
                     }
 
                     Button bt11 = new Button();

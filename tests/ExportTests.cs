@@ -63,6 +63,14 @@ namespace kkGameShare.Tests
             string[] record = File.ReadAllText(Path.Combine(exported, "res", "1001", "export_info.dat"), Encoding.UTF8).Split(',');
             Assert.Equal("1001,55," + Config.base64Encode("三国") + ",icon.png,900,2500,1", string.Join(",", record, 0, 7));
             Assert.Equal(Path.Combine("bin", "run.exe"), Config.base64Decode(record[7]));
+
+            // Without a res folder the icon is copied from pic, and the record is still written.
+            Directory.Delete(Path.Combine(rootdir, "res"), true);
+            game.pic = Path.Combine(dir, "1001.png");
+            File.WriteAllText(game.pic, "pic");
+            new ExportGameTask(game).ExportGame();
+            Assert.Equal("pic", File.ReadAllText(Path.Combine(exported, "res", "1001", "1001.png")));
+            Assert.StartsWith("1001,55," + Config.base64Encode("三国") + ",1001.png,", File.ReadAllText(Path.Combine(exported, "res", "1001", "export_info.dat"), Encoding.UTF8));
         }
     }
 }

@@ -87,6 +87,11 @@ namespace kkGameShare.Tests
                 Assert.Equal("http://res.games.example/1001/main.swf?v=2&a=b", Config.getGameResUrl("1001"));
                 Assert.Equal(new[] { "55", "三国", "http://res.games.example/1001/main.swf?v=2&a=b", null, "1" }, Config.getGameInfo("1001"));
             }
+            using (new SitePage("<html><body>游戏维护中</body></html>"))
+            {
+                Assert.Null(Config.getGameResUrl("1001"));
+                Assert.Equal(new string[5], Config.getGameInfo("1001"));
+            }
             // The listener is stopped: the page cannot be read.
             Assert.Null(Config.getGameResUrl("1001"));
             Assert.Equal(new string[5], Config.getGameInfo("1001"));
