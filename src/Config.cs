@@ -103,8 +103,8 @@ namespace kkGameShare
         public static string getGameResUrl(string gameId)
         {
             string allHtml = "";
-            Boolean isoOK = getweb("http://client.games.example/resource/"+gameId, out allHtml);
-            if (isoOK && allHtml != null && allHtml != "")
+            Boolean isOK = getweb("http://client.games.example/resource/"+gameId, out allHtml);
+            if (isOK && allHtml != null && allHtml != "")
             {
                 // Takes the text between "client_api.runGame(" and the next ")", splits it on
                 // commas and returns the fourth argument with quotes removed.
@@ -131,8 +131,8 @@ namespace kkGameShare
         {
             string[] info = new string[5];
             string allHtml = "";
-            Boolean isoOK = getweb("http://client.games.example/resource/" + gameId, out allHtml);
-            if (isoOK && allHtml != null && allHtml != "")
+            Boolean isOK = getweb("http://client.games.example/resource/" + gameId, out allHtml);
+            if (isOK && allHtml != null && allHtml != "")
             {
                 int index = allHtml.IndexOf("client_api.runGame(");
                 if (index < 0)

@@ -57,15 +57,15 @@ namespace kkGameShare
             }
             string srcPath = downDir;
             string resDir = game.rootdir + "\\res";
-            DirectoryInfo decDirectory = new DirectoryInfo(resDir);
+            DirectoryInfo resDirectory = new DirectoryInfo(resDir);
             //防止是最新安装目录
             // Without an image in res, the icon is copied from pic, the name the record holds.
             string picPath = game.pic;
             string picName = Path.GetFileName(game.pic);
             // If several images exist, the last one listed wins.
-            if (decDirectory.Exists && decDirectory.GetFiles() != null && decDirectory.GetFiles().Length > 0)
+            if (resDirectory.Exists && resDirectory.GetFiles() != null && resDirectory.GetFiles().Length > 0)
             {
-                foreach (FileInfo fi in decDirectory.GetFiles())
+                foreach (FileInfo fi in resDirectory.GetFiles())
                 {
                     if (fi.Name.ToLower().EndsWith(".png") || fi.Name.ToLower().EndsWith(".gif") || fi.Name.ToLower().EndsWith(".jpg") || fi.Name.ToLower().EndsWith(".jpeg"))
                     {

@@ -109,7 +109,7 @@ namespace kkGameShare
             this.MaximizeBox = false;
             this.Name = "mainForm";
             this.Text = "快快游戏分享工具";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.mainForm_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox3.ResumeLayout(false);
             this.ResumeLayout(false);

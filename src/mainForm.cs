@@ -32,7 +32,7 @@ namespace kkGameShare
             gameListlabel.Size = new Size(groupBox3.Width - 8, 16);
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void mainForm_Load(object sender, EventArgs e)
         {
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             resize();
@@ -148,16 +148,16 @@ namespace kkGameShare
                         y = y + 120;
                     }
 
-                    Button bt11 = new Button();
-                    bt11.Image = Image.FromFile(Config.exportPath + "//res//" + game.rid + "//" + game.pic);
-                    bt11.Location = new Point(x, y);
+                    Button gameButton = new Button();
+                    gameButton.Image = Image.FromFile(Config.exportPath + "//res//" + game.rid + "//" + game.pic);
+                    gameButton.Location = new Point(x, y);
                     // The rid suffix in the control name is how the click handler finds this game
                     // again.
-                    bt11.Name = "importGameButton_" + game.rid;
-                    bt11.Size = new Size(64, 64);
-                    bt11.Cursor = System.Windows.Forms.Cursors.Hand;
-                    bt11.Click += new EventHandler(this.importGameButton_Click);
-                    this.groupBox3.Controls.Add(bt11);
+                    gameButton.Name = "importGameButton_" + game.rid;
+                    gameButton.Size = new Size(64, 64);
+                    gameButton.Cursor = System.Windows.Forms.Cursors.Hand;
+                    gameButton.Click += new EventHandler(this.importGameButton_Click);
+                    this.groupBox3.Controls.Add(gameButton);
 
                     Label lb = new Label();
                     lb.AutoSize = false;
@@ -177,7 +177,7 @@ namespace kkGameShare
                     gameSizeLabel.TextAlign = ContentAlignment.MiddleCenter;
                     gameSizeLabel.ForeColor = Color.Blue;
                     gameSizeLabel.Location = new Point(x, y + 96);
-                    gameSizeLabel.Name = "exportGameSize_" + game.rid;
+                    gameSizeLabel.Name = "importGameSize_" + game.rid;
                     string gamesize = Config.formatSize(game);
                     gameSizeLabel.Text = gamesize;
                     this.groupBox3.Controls.Add(gameSizeLabel);
@@ -288,17 +288,17 @@ namespace kkGameShare
                         y = y + 120;
                     }
 
-                    Button bt11 = new Button();
+                    Button gameButton = new Button();
                     // For local games pic holds a full path, while imported games store only a
                     // file name under res.
-                    bt11.Image = Image.FromFile(game.pic);
-                    bt11.Location = new Point(x, y);
-                    bt11.Name = "exportGameButton_" + game.rid;
-                    bt11.Size = new Size(64, 64);
-                    bt11.UseVisualStyleBackColor = false;
-                    bt11.Cursor = System.Windows.Forms.Cursors.Hand;
-                    bt11.Click += new EventHandler(this.exportGameButton_Click);
-                    this.groupBox3.Controls.Add(bt11);
+                    gameButton.Image = Image.FromFile(game.pic);
+                    gameButton.Location = new Point(x, y);
+                    gameButton.Name = "exportGameButton_" + game.rid;
+                    gameButton.Size = new Size(64, 64);
+                    gameButton.UseVisualStyleBackColor = false;
+                    gameButton.Cursor = System.Windows.Forms.Cursors.Hand;
+                    gameButton.Click += new EventHandler(this.exportGameButton_Click);
+                    this.groupBox3.Controls.Add(gameButton);
 
                     Label lb = new Label();
                     lb.AutoSize = false;
