@@ -66,21 +66,19 @@ namespace kkGameShare
             try
             {
                 // Create the web request  
-                HttpWebRequest request = WebRequest.Create(strURL) as HttpWebRequest;
+                WebRequest request = WebRequest.Create(strURL);
                 // Set type to GET  
                 request.Method = "GET";
                 request.ContentType = "text/html;charset=utf-8";
                 // Get response  
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                WebResponse response = request.GetResponse();
                 // Get the response stream into a reader  
                 Stream stream_response = response.GetResponseStream();
                 StreamReader reader_response = new StreamReader(stream_response, Encoding.GetEncoding("utf-8"));
                 string allHtml = "";
                 string temp = "";
-                int count = 0;
                 while (temp != null)
                 {
-                    count++;
                     temp = reader_response.ReadLine();
                     if (temp != null)
                     {
@@ -95,7 +93,7 @@ namespace kkGameShare
             }
             catch (Exception e)
             {
-                buf = e.Message.ToString();
+                buf = e.Message;
                 return false;
             }
         }
@@ -261,9 +259,8 @@ namespace kkGameShare
         {
             try
             {
-                // GetBytes below replaces this array, and UTF-8 keeps non-ASCII game names intact.
-                byte[] encData_byte = new byte[data.Length];
-                encData_byte = System.Text.Encoding.UTF8.GetBytes(data);
+                // UTF-8 keeps non-ASCII game names intact.
+                byte[] encData_byte = System.Text.Encoding.UTF8.GetBytes(data);
                 string encodedData = Convert.ToBase64String(encData_byte);
                 return encodedData;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
 using kkGameShare.model;
 
 
@@ -48,14 +47,12 @@ namespace kkGameShare
                 exeName = game.exe.Replace(game.rootdir + Path.DirectorySeparatorChar, "");
             }
             gameinfo.Append(Config.base64Encode(exeName)).Append(",");
-            string downDir = game.downdir;
             //游戏导出 game目录
             string exportPath = Config.exportPath + "\\" + Config.basePath + "\\game\\" + rid; //导出到目录
             if (!Directory.Exists(exportPath))
             {
                 Directory.CreateDirectory(exportPath);
             }
-            string srcPath = downDir;
             string resDir = game.rootdir + "\\res";
             DirectoryInfo resDirectory = new DirectoryInfo(resDir);
             //防止是最新安装目录
@@ -75,7 +72,7 @@ namespace kkGameShare
                 }
             }
             //开始复制文件到指定目录
-            Config.CopyDirectory(srcPath, exportPath);
+            Config.CopyDirectory(game.downdir, exportPath);
 
             //游戏图标 res目录
             string exportGameImgPath = Config.exportPath + "\\" + Config.basePath + "\\res\\" + rid; //导出到目录

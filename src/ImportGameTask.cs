@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using kkGameShare.model;
 
 
@@ -31,8 +30,7 @@ namespace kkGameShare
             string downDir = Config.def_save_dir + "\\YYGameBox\\download\\" + game.rid;
             Config.CopyDirectory(srcPath, downDir);
             // Needs network access; resUrl is null when the page cannot be read or has no runGame call.
-            string resUrl = Config.getGameResUrl(rid);
-            game.resUrl = resUrl;
+            game.resUrl = Config.getGameResUrl(rid);
             this.isRunning = false;
         }
     }

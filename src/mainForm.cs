@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -107,11 +106,11 @@ namespace kkGameShare
                     // either field is empty, ".", "..", or holds path characters is skipped.
                     if (!isPlainName(infos[0]) || !isPlainName(infos[3]))
                     {
-                        // Settings for each game come from the record written by ExportGame.
-                        // Fields are rid, gid, base64 name, icon file name, packsize, gamesize,
-                        // gametype, base64 exe. The order here must match that write order.
                         continue;
                     }
+                    // Settings for each game come from the record written by ExportGame.
+                    // Fields are rid, gid, base64 name, icon file name, packsize, gamesize,
+                    // gametype, base64 exe. The order here must match that write order.
                     GameInfo game = new GameInfo();
                     game.rid = infos[0];
                     game.gid = infos[1];
@@ -178,8 +177,7 @@ namespace kkGameShare
                     gameSizeLabel.ForeColor = Color.Blue;
                     gameSizeLabel.Location = new Point(x, y + 96);
                     gameSizeLabel.Name = "importGameSize_" + game.rid;
-                    string gamesize = Config.formatSize(game);
-                    gameSizeLabel.Text = gamesize;
+                    gameSizeLabel.Text = Config.formatSize(game);
                     this.groupBox3.Controls.Add(gameSizeLabel);
                     x = x + 70;
                 }
@@ -318,8 +316,7 @@ namespace kkGameShare
                     gameSizeLabel.ForeColor = Color.Blue;
                     gameSizeLabel.Location = new Point(x, y + 96);
                     gameSizeLabel.Name = "exportGameSize_" + game.rid;
-                    string gamesize = Config.formatSize(game);
-                    gameSizeLabel.Text = gamesize;
+                    gameSizeLabel.Text = Config.formatSize(game);
                     this.groupBox3.Controls.Add(gameSizeLabel);
                     x = x + 70;
                 }
